@@ -17,9 +17,9 @@ namespace VelvoVik
 
         public static String GameName = "Hangman 360";
         /// <summary>
-        /// Built when the class first loads, from the version numbers in Globals.
+        /// Built when the class first loads, from the version numbers in Constants.
         /// </summary>
-        public static String Version = String.Format("Version {0}.{1}", Globals.VersionHigher, Globals.VersionLower);
+        public static String Version = String.Format("Version {0}.{1}", Constants.GameVersionMajor, Constants.GameVersionMinor);
 
         public static String MenuMain_ContinueGame = "Continue Game";
         public static String MenuMain_NewGame = "New Game";
