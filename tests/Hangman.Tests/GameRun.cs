@@ -1,10 +1,14 @@
 using System;
-using System.Collections.Concurrent;
+using System.Collections;
+using System.Diagnostics;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using System.Threading;
+using System.Threading.Tasks;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using VelvoVik;
@@ -16,131 +20,232 @@ namespace Hangman.Tests
 {
     /// <summary>
     /// Starts the game as Program.Main does, in its output folder with storage in a folder of the
-    /// test's own, and plays a script: each step runs once a frame, before the game's update, and
-    /// presses keys through SDL's event queue as the keyboard would.
+    /// test's own, and plays a script once a frame, before the game's update: a script yields null
+    /// to wait a frame, or another script to play it first. Keys are pressed through SDL's event
+    /// queue as the keyboard would press them.
     /// </summary>
     internal sealed class GameRun : GameComponent
     {
-        private readonly IEnumerator<int> Steps;
+        private readonly Stack<IEnumerator> Steps = new Stack<IEnumerator>();
         private Exception Failure;
 
-        private GameRun(Game game, IEnumerable<int> steps) : base(game)
+        private GameRun(Game game, IEnumerable script) : base(game)
         {
-            Steps = steps.GetEnumerator();
+            Steps.Push(script.GetEnumerator());
         }
 
         public override void Update(GameTime gameTime)
         {
             try
             {
-                if (!Steps.MoveNext())
-                    Game.Exit();
+                while (Steps.Count > 0)
+                {
+                    if (!Steps.Peek().MoveNext())
+                        Steps.Pop();
+                    else if (Steps.Peek().Current is IEnumerable nested)
+                        Steps.Push(nested.GetEnumerator());
+                    else
+                        return;
+                }
             }
             catch (Exception e)
             {
                 Failure = e;
-                Game.Exit();
             }
+            Game.Exit();
         }
 
-        // MonoGame keeps to the thread that first used it, so every game runs on this one.
-        private static readonly BlockingCollection<Action> GameThreadJobs = new BlockingCollection<Action>();
-        static GameRun()
+        // MonoGame runs one game in a process, so each play of a test runs in a process of its own:
+        // this assembly started again with the test's name and the number of the play.
+        private static int Plays;
+        private static int ChildPlay = -1;
+
+        public static int Main(string[] args)
         {
-            new Thread(() => { foreach (Action job in GameThreadJobs.GetConsumingEnumerable()) job(); }) { IsBackground = true }.Start();
+            ChildPlay = int.Parse(args[1]);
+            MethodInfo test = typeof(GameRun).Assembly.GetTypes().SelectMany(type => type.GetMethods()).Single(method => method.Name == args[0]);
+            try
+            {
+                test.Invoke(Activator.CreateInstance(test.DeclaringType), null);
+                return 0;
+            }
+            catch (TargetInvocationException e)
+            {
+                Console.Error.WriteLine(e.InnerException);
+                return 1;
+            }
         }
 
         /// <summary>
-        /// A new, empty storage folder; Play keeps using it until the next call.
+        /// A new, empty storage folder for the plays of this test.
         /// </summary>
         public static string NewStorage()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "hangman-tests", Guid.NewGuid().ToString());
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
-            return Path.Combine(folder, "Hangman 360");
+            Plays = 0;
+            if (ChildPlay < 0)
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "hangman-tests", Guid.NewGuid().ToString()));
+            return Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "Hangman 360");
         }
 
-        public static void Play(Func<MyGame, IEnumerable<int>> script)
+        public static void Play(Func<MyGame, IEnumerable> script, [CallerMemberName] string test = null)
         {
-            Exception failure = null;
-            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            int play = Plays++;
+            if (ChildPlay < 0)
             {
-                GameThreadJobs.Add(() =>
+                ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
+                start.ArgumentList.Add(typeof(GameRun).Assembly.Location);
+                start.ArgumentList.Add(test);
+                start.ArgumentList.Add(play.ToString());
+                using (Process child = Process.Start(start))
                 {
-                    try
-                    {
-                        Directory.SetCurrentDirectory(AppContext.BaseDirectory);
-                        MenuManager.WaitingSoundToExit = false;
-                        using (MyGame game = new MyGame())
-                        {
-                            GameRun run = new GameRun(game, script(game));
-                            game.Components.Add(run);
-                            game.Run();
-                            failure = run.Failure;
-                        }
-                    }
-                    catch (Exception e)
-                    {
-                        failure = e;
-                    }
-                    done.Set();
-                });
-                done.Wait();
+                    Task<string> output = child.StandardOutput.ReadToEndAsync();
+                    string errors = child.StandardError.ReadToEnd();
+                    child.WaitForExit();
+                    Assert.True(child.ExitCode == 0, errors + output.Result);
+                }
+                return;
             }
-            if (failure != null)
-                ExceptionDispatchInfo.Capture(failure).Throw();
+            if (play != ChildPlay)
+                return;
+
+            Directory.SetCurrentDirectory(AppContext.BaseDirectory);
+            using (MyGame game = new MyGame())
+            {
+                GameRun run = new GameRun(game, script(game));
+                game.Components.Add(run);
+                game.Run();
+                if (run.Failure != null)
+                    ExceptionDispatchInfo.Capture(run.Failure).Throw();
+            }
         }
 
         /// <summary>
         /// Waits for the game to reach the main menu after its start.
         /// </summary>
-        public static IEnumerable<int> Start()
+        public static IEnumerable Start()
         {
             return Until(() => MenuManager.CurrentMenu == Globals.MenuMain && Globals.Options != null, "the main menu");
         }
 
-        public static IEnumerable<int> Until(Func<bool> condition, string what, int frames = 3000)
+        public static IEnumerable Until(Func<bool> condition, string what, int frames = 3000)
         {
             for (int frame = 0; !condition(); frame++)
             {
                 if (frame == frames)
                     throw new TimeoutException("The game did not reach " + what + ".");
-                yield return frame;
+                yield return null;
             }
         }
 
-        public static IEnumerable<int> Frames(int count)
+        public static IEnumerable Frames(int count)
         {
             for (int frame = 0; frame < count; frame++)
-                yield return frame;
+                yield return null;
         }
 
         /// <summary>
         /// Presses and releases each key, leaving the game a few frames to see it.
         /// </summary>
-        public static IEnumerable<int> Press(params Keys[] keys)
+        public static IEnumerable Press(params Keys[] keys)
         {
             foreach (Keys key in keys)
-            {
-                PushKey(SdlKeyDown, key);
-                foreach (int frame in Frames(3))
-                    yield return frame;
-                PushKey(SdlKeyUp, key);
-                foreach (int frame in Frames(3))
-                    yield return frame;
-            }
+                yield return Hold(key, 3);
+        }
+
+        /// <summary>
+        /// Holds the key down for the given number of the game's frames, then releases it and
+        /// waits until the game has seen the release.
+        /// </summary>
+        public static IEnumerable Hold(Keys key, int frames)
+        {
+            PushKey(SdlKeyDown, key);
+            yield return Frames(frames);
+            PushKey(SdlKeyUp, key);
+            yield return Frames(3);
         }
 
         /// <summary>
         /// Types text as the keyboard's text input gives it.
         /// </summary>
-        public static IEnumerable<int> Type(string text)
+        public static IEnumerable Type(string text)
         {
             byte[] sdlEvent = new byte[SdlEventSize];
             BitConverter.GetBytes(SdlTextInput).CopyTo(sdlEvent, 0);
             System.Text.Encoding.UTF8.GetBytes(text).CopyTo(sdlEvent, 12);
             SDL_PushEvent(sdlEvent);
-            return Frames(3);
+            return Frames(2);
+        }
+
+        /// <summary>
+        /// Moves down the open menu to the item and presses A on it.
+        /// </summary>
+        public static IEnumerable Choose(string item)
+        {
+            CMenu menu = MenuManager.CurrentMenu;
+            for (int moves = 0; menu.MenuItems[menu.SelectedIndex].Text != item; moves++)
+            {
+                Assert.True(moves < menu.MenuItems.Count, item + " is not in the menu.");
+                yield return Press(Keys.Down);
+            }
+            yield return Press(Keys.Enter);
+        }
+
+        /// <summary>
+        /// From the main menu with no game running: New Game, the difficulty and the category
+        /// that is selected, then waits until the word is typed out.
+        /// </summary>
+        public static IEnumerable NewGame(EDifficulty difficulty)
+        {
+            yield return Choose(Texts.MenuMain_NewGame);
+            yield return Choose(Globals.MenuDifficulty.MenuItems[(int)difficulty].Text);
+            yield return Press(Keys.Enter);
+            yield return Until(() => Gameplay.GameplayState == EGameplayState.Playing, "play");
+        }
+
+        public static T Private<T>(Type type, string field, object instance = null)
+        {
+            return (T)type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance).GetValue(instance);
+        }
+
+        /// <summary>
+        /// Collects what the game writes to the console, such as the Guide's message boxes.
+        /// </summary>
+        public static StringWriter CaptureConsole()
+        {
+            StringWriter console = new StringWriter();
+            Console.SetOut(console);
+            return console;
+        }
+
+        private static IEnumerable<char> MissingLetters()
+        {
+            return Gameplay.Word.Where(letter => !letter.Guessed).Select(letter => letter.Character).Distinct();
+        }
+
+        public static IEnumerable PressLetter(char letter)
+        {
+            yield return Press(Keys.A + (letter - 'A'));
+            yield return Until(() => !HangmanDrawing.DrawingNext, "the end of the stroke");
+        }
+
+        /// <summary>
+        /// Types the word's missing letters, then waits for the end-of-word panel.
+        /// </summary>
+        public static IEnumerable GuessWord()
+        {
+            foreach (char letter in MissingLetters().ToList())
+                yield return PressLetter(letter);
+            yield return Until(() => Gameplay.KeyboardFadeOutFrame >= 60, "the Congratulations panel");
+        }
+
+        /// <summary>
+        /// Types letters the word lacks until none are left, then waits for the end-of-word panel.
+        /// </summary>
+        public static IEnumerable LoseWord()
+        {
+            foreach (char letter in "ABCDEFGHIJKLMNOPQRSTUVWXYZ".Where(c => Gameplay.Word.All(l => l.Character != c)).Take(Gameplay.WrongLettersLeft).ToList())
+                yield return PressLetter(letter);
+            yield return Until(() => Gameplay.KeyboardFadeOutFrame >= 60, "the Game Over panel");
         }
 
         private const int SdlEventSize = 56;

@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Collections;
 using System.Linq;
 using Microsoft.Xna.Framework.Media;
 using VelvoVik;
@@ -15,10 +15,9 @@ namespace Hangman.Tests
             NewStorage();
             Play(game => Script());
 
-            IEnumerable<int> Script()
+            IEnumerable Script()
             {
-                foreach (int frame in Start())
-                    yield return frame;
+                yield return Start();
                 Assert.Equal(10, Globals.OriginalWordsCategories.Count);
                 Assert.Equal("COUNTRIES", Globals.OriginalWordsCategories[2].Name.ToUpperInvariant());
                 Assert.Equal(8, Globals.OriginalWordsCategories[2].Words.Count);
@@ -30,8 +29,7 @@ namespace Hangman.Tests
                     Globals.MenuMain.MenuItems.Select(item => item.Text));
                 Assert.Equal(MediaState.Playing, MediaPlayer.State);
                 Assert.Equal(0, Songs.CurrentSongIndex);
-                foreach (int frame in Until(() => Songs.CurrentSongIndex == 1 && MediaPlayer.State == MediaState.Playing, "the second song", 100000))
-                    yield return frame;
+                yield return Until(() => Songs.CurrentSongIndex == 1 && MediaPlayer.State == MediaState.Playing, "the second song", 100000);
             }
         }
     }
