@@ -5,6 +5,7 @@
 // component also runs the controller stand-in (Controller.cs).
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 
 namespace Microsoft.Xna.Framework.GamerServices
@@ -31,6 +32,10 @@ namespace Microsoft.Xna.Framework.GamerServices
         private static AsyncCallback KeyboardInputCallback;
         private static TaskCompletionSource<string> KeyboardInputResult;
 
+        // MonoGame's Window.Title is null until the game sets it, so the title is read from SDL.
+        [DllImport("libSDL2-2.0.so.0")]
+        private static extern IntPtr SDL_GetWindowTitle(IntPtr window);
+
         /// <summary>
         /// True while the keyboard dialog is open, and until its callback has run.
         /// </summary>
@@ -45,7 +50,7 @@ namespace Microsoft.Xna.Framework.GamerServices
         /// </summary>
         public static IAsyncResult BeginShowKeyboardInput(PlayerIndex player, string title, string description, string defaultText, AsyncCallback callback, object state)
         {
-            WindowTitle = Window.Title;
+            WindowTitle = Marshal.PtrToStringUTF8(SDL_GetWindowTitle(Window.Handle));
             KeyboardInputTitle = title;
             KeyboardInputText = defaultText ?? "";
             KeyboardInputCallback = callback;
