@@ -109,6 +109,8 @@ namespace Hangman.Tests
                 Assert.Contains(Gameplay.Word, letter => !letter.Guessed);
                 Assert.Equal(9, HangmanDrawing.Step);
                 Assert.False(Gameplay.GotHighScore);
+                // The game-over rumble outlasts a stroke's.
+                Assert.InRange(Private<int>(typeof(Vibration), "FramesRemaining"), 42, 82);
                 yield return Press(Keys.Escape);
                 yield return Until(() => MenuManager.CurrentMenu == Globals.MenuMain, "the main menu");
                 Assert.Equal(EGameplayState.NoGame, Gameplay.GameplayState);

@@ -18,6 +18,7 @@ namespace Hangman.Tests
             IEnumerable Script()
             {
                 yield return Start();
+                Assert.True(MyStorageDevice.Device.IsConnected);
                 Assert.Equal(10, Globals.OriginalWordsCategories.Count);
                 Assert.Equal("COUNTRIES", Globals.OriginalWordsCategories[2].Name.ToUpperInvariant());
                 Assert.Equal(8, Globals.OriginalWordsCategories[2].Words.Count);
