@@ -1,9 +1,9 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
 using System.Collections.Generic;
-using System.Linq;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
@@ -99,9 +99,11 @@ namespace Hangman.Tests
                 using (Process child = Process.Start(start))
                 {
                     Task<string> output = child.StandardOutput.ReadToEndAsync();
-                    string errors = child.StandardError.ReadToEnd();
+                    Task<string> errors = child.StandardError.ReadToEndAsync();
+                    if (!child.WaitForExit(TimeSpan.FromMinutes(10)))
+                        child.Kill();
                     child.WaitForExit();
-                    Assert.True(child.ExitCode == 0, errors + output.Result);
+                    Assert.True(child.ExitCode == 0, errors.Result + output.Result);
                 }
                 return;
             }
