@@ -41,7 +41,7 @@ namespace Hangman.Tests
                 Assert.Equal(0, Gameplay.WordLettersToDraw);
                 yield return Until(() => Gameplay.GameplayState == EGameplayState.Playing, "play");
                 Assert.Equal(Gameplay.Word.Count, Gameplay.WordLettersToDraw);
-                string word = new string(Gameplay.Word.Select(letter => letter.Character).ToArray());
+                string word = Word();
                 Assert.Contains(word, Globals.OriginalWordsCategories[2].Words);
                 Assert.Equal(new[] { word }, Gameplay.GetCategory(Globals.UsedWordsCategories, "Countries").Words);
             }
