@@ -55,10 +55,11 @@ namespace VelvoVik
                 result.AsyncWaitHandle.WaitOne();
                 using (StorageContainer container = MyStorageDevice.Device.EndOpenContainer(result))
                 {
-                    Stream stream = container.CreateFile(fileName);
-                    XmlSerializer serializer = new XmlSerializer(objectToSerialize.GetType());
-                    serializer.Serialize(stream, objectToSerialize);
-                    stream.Close();
+                    using (Stream stream = container.CreateFile(fileName))
+                    {
+                        XmlSerializer serializer = new XmlSerializer(objectToSerialize.GetType());
+                        serializer.Serialize(stream, objectToSerialize);
+                    }
                 }
                 result.AsyncWaitHandle.Close();
             }
@@ -73,10 +74,11 @@ namespace VelvoVik
             result.AsyncWaitHandle.WaitOne();
             using (StorageContainer container = MyStorageDevice.Device.EndOpenContainer(result))
             {
-                Stream stream = container.OpenFile(fileName, FileMode.Open, FileAccess.Read);
-                XmlSerializer serializer = new XmlSerializer(typeof(t));
-                objectToDeserialize = (t)serializer.Deserialize(stream);
-                stream.Close();
+                using (Stream stream = container.OpenFile(fileName, FileMode.Open, FileAccess.Read))
+                {
+                    XmlSerializer serializer = new XmlSerializer(typeof(t));
+                    objectToDeserialize = (t)serializer.Deserialize(stream);
+                }
             }
             result.AsyncWaitHandle.Close();
         }

@@ -44,6 +44,7 @@ namespace VelvoVik
 			// Hard starts at 3 with the four gallows strokes already drawn, leaving fewer wrong
 			// guesses.
 			Step = -1;
+			DrawingNext = false;
 			if (difficulty == EDifficulty.Hard)
 				Step += 4;
 		}

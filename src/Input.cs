@@ -23,8 +23,7 @@ namespace VelvoVik
         public Boolean ButtonLB;
         public Boolean ButtonRB;
         /// <summary>
-        /// The left and right stick X values added together and clamped to -1..1. When several pads
-        /// are read, only the last one read sets this value.
+        /// The left and right stick X values of every pad read, added together and clamped to -1..1.
         /// </summary>
         public Single ThumbSticksCombinedX;
 
@@ -465,7 +464,7 @@ namespace VelvoVik
                     myInputState.Down = true;
 
                 // Example: 0.8 + 0.6 = 1.4, which is clamped to 1.
-                myInputState.ThumbSticksCombinedX = myGamePadState.ThumbSticks.Left.X + myGamePadState.ThumbSticks.Right.X;
+                myInputState.ThumbSticksCombinedX += myGamePadState.ThumbSticks.Left.X + myGamePadState.ThumbSticks.Right.X;
 
                 if (myInputState.ThumbSticksCombinedX > 1f)
                     myInputState.ThumbSticksCombinedX = 1f;

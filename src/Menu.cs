@@ -395,16 +395,14 @@ namespace VelvoVik
 			int spacing = spare / 2;
 
 			int x = panelLeft;
-			// Labels come from Texts, so the text parameters only affect the widths measured
-			// above.
-			DrawButtonWithString(mySpriteBatch, button1Texture, Texts.Select, false, new Vector2(x, Grid2PixelY(y)));
+			DrawButtonWithString(mySpriteBatch, button1Texture, button1Text, false, new Vector2(x, Grid2PixelY(y)));
 
 			x += button1Width + spacing;
-			DrawButtonWithString(mySpriteBatch, button2Texture, Texts.Back, false, new Vector2(x, Grid2PixelY(y)));
+			DrawButtonWithString(mySpriteBatch, button2Texture, button2Text, false, new Vector2(x, Grid2PixelY(y)));
 
 			x += button2Width + spacing;
 			mySpriteBatch.Draw(Textures.ButtonX, new Vector2(x, Grid2PixelY(y)), Color.White);
-			DrawButtonWithString(mySpriteBatch, button3Texture, Texts.UnlockFullGame, false, new Vector2(x, Grid2PixelY(y)));
+			DrawButtonWithString(mySpriteBatch, button3Texture, button3Text, false, new Vector2(x, Grid2PixelY(y)));
 		}
 
 		

@@ -1,6 +1,7 @@
 #if !WINDOWS_PHONE && !DEBUG
 using System.Reflection;
 #endif
+using System.IO;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
@@ -100,8 +101,10 @@ namespace VelvoVik
                 for (int x = 0; x <= Backgrounds.GetUpperBound(0); x++)
                 {
                     Backgrounds[x, y].FileNumber = fileNumber;
-                    Backgrounds[x, y].Texture = Texture2D.FromStream(Globals.GameInstance.GraphicsDevice, TitleContainer.OpenStream("Backgrounds\\" + fileNumber + ".jpg"));
-                    Backgrounds[x, y].ThumbnailTexture = Texture2D.FromStream(Globals.GameInstance.GraphicsDevice, TitleContainer.OpenStream("Backgrounds\\" + fileNumber + "_resize.png"));
+                    using (Stream stream = TitleContainer.OpenStream("Backgrounds\\" + fileNumber + ".jpg"))
+                        Backgrounds[x, y].Texture = Texture2D.FromStream(Globals.GameInstance.GraphicsDevice, stream);
+                    using (Stream stream = TitleContainer.OpenStream("Backgrounds\\" + fileNumber + "_resize.png"))
+                        Backgrounds[x, y].ThumbnailTexture = Texture2D.FromStream(Globals.GameInstance.GraphicsDevice, stream);
                     fileNumber++;
                 }
             }

@@ -14,6 +14,9 @@ namespace VelvoVik
 		{
 			if (Globals.Options.VibrationEnabled)
 			{
+				// A rumble still running on another pad is stopped before the new one replaces it.
+				if (FramesRemaining >= 0 && UsedPlayerIndex != Input.LastUsedPlayerIndex)
+					GamePad.SetVibration(UsedPlayerIndex, 0.0f, 0.0f);
 				// The motors stop on the Update call that sees zero, so a length of N runs about
 				// N+1 frames.
 				FramesRemaining = FramesLength;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
@@ -126,7 +127,7 @@ namespace Hangman.Tests
         }
 
         [Fact]
-        public void AHeldDirectionRepeatsEveryFifteenFrames()
+        public void AHeldDirectionRepeatsEveryFifteenFramesAndEveryPadsSticksAddUp()
         {
             NewStorage();
             Play(game => Script());
@@ -140,8 +141,19 @@ namespace Hangman.Tests
                 Assert.Equal(3, Globals.MenuMain.SelectedIndex);
                 yield return Hold(Keys.Down, 31);
                 Assert.Equal(6, Globals.MenuMain.SelectedIndex);
+
+                // The controller stand-in is pad one; pads two to four are not connected.
+                SDL_JoystickSetVirtualAxis(SDL_JoystickOpen(0), 0, 24576);
+                yield return Frames(2);
+                Assert.InRange(Input.GetPressedState().ThumbSticksCombinedX, 0.5f, 1f);
             }
         }
+
+        [DllImport("libSDL2-2.0.so.0")]
+        private static extern IntPtr SDL_JoystickOpen(int deviceIndex);
+
+        [DllImport("libSDL2-2.0.so.0")]
+        private static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
 
         [Fact]
         public void TheFullCategoryGridWrapsAndSkipsEmptyCells()
