@@ -54,7 +54,6 @@ namespace Hangman.Tests
             Play(game => Script());
 
             Point Selected() => Private<Point>(typeof(Gameplay), "SelectedButtonPoint");
-            int Rumble() => Private<int>(typeof(Vibration), "FramesRemaining");
 
             IEnumerable Script()
             {
@@ -110,7 +109,7 @@ namespace Hangman.Tests
                 Assert.Equal(9, HangmanDrawing.Step);
                 Assert.False(Gameplay.GotHighScore);
                 // The game-over rumble outlasts a stroke's.
-                Assert.InRange(Private<int>(typeof(Vibration), "FramesRemaining"), 42, 82);
+                Assert.InRange(Rumble(), 42, 82);
                 yield return Press(Keys.Escape);
                 yield return Until(() => MenuManager.CurrentMenu == Globals.MenuMain, "the main menu");
                 Assert.Equal(EGameplayState.NoGame, Gameplay.GameplayState);
@@ -175,6 +174,11 @@ namespace Hangman.Tests
                 yield return Until(() => MenuManager.CurrentMenu == Globals.MenuMain, "the main menu");
                 Assert.Equal(EGameplayState.NoGame, Gameplay.GameplayState);
             }
+        }
+
+        private static int Rumble()
+        {
+            return Private<int>(typeof(Vibration), "FramesRemaining");
         }
 
         private static string Word()
