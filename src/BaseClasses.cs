@@ -530,7 +530,7 @@ namespace VelvoVik
             Input.Update();
             Gameplay.Update();
             MenuManager.Update();
-            Input.Update2();
+            Input.UpdateRepeatCounters();
             Vibration.Update();
             UpdateWindowsAndDebugSpecific();
             if (MenuManager.CurrentMenu == null)

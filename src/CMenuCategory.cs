@@ -43,13 +43,13 @@ namespace VelvoVik
             int myNumberOfMenuItem = Globals.OriginalWordsCategories.Count + 1; // An extra one of the Random option.
             // Category count plus one for Random, divided by 3 and rounded up. For example, 10
             // items give 4 rows per column.
-            int myNumberOfColumns = myNumberOfMenuItem / 3;
+            int myNumberOfRows = myNumberOfMenuItem / 3;
             if (myNumberOfMenuItem % 3 != 0)
             {
-                myNumberOfColumns++;
+                myNumberOfRows++;
             }
 
-            CategoryMenuItems = new SMenuItem[3, myNumberOfColumns];
+            CategoryMenuItems = new SMenuItem[3, myNumberOfRows];
             // Random always takes the first cell. Entries start disabled and are enabled below
             // according to trial state.
             CategoryMenuItems[0, 0] = SMenuItem.CreateNew(Texts.RandomCategory, null, true);

@@ -43,7 +43,7 @@ namespace VelvoVik
             // Grid row 0 holds the title and row 1 is a gap, so items start at row 2.
             MenuItemsGridY = 2;
             // The panel must fit whichever is wider, the title or the longest item.
-            PanelContentWidth = Math.Max((int) Textures.MenuSpriteFont.MeasureString(Texts.MenuDifficulty_Title).X, this.GetLongestMenuiItemStringWidth());
+            PanelContentWidth = Math.Max((int) Textures.MenuSpriteFont.MeasureString(Texts.MenuDifficulty_Title).X, this.GetLongestMenuItemStringWidth());
             PanelContentGridHeight = MenuItems.Count + MenuItemsGridY;
         }
 

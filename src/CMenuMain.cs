@@ -109,7 +109,7 @@ namespace VelvoVik
             }
 
             // Adjust menu background size.
-            PanelContentWidth = this.GetLongestMenuiItemStringWidth();
+            PanelContentWidth = this.GetLongestMenuItemStringWidth();
             PanelContentGridHeight = this.MenuItems.Count;
         }
 

@@ -42,7 +42,7 @@ namespace VelvoVik
             MenuItems.Add(SMenuItem.CreateNew(Texts.MenuOptions_SoundVolume, null, false, true));
             MenuItems.Add(SMenuItem.CreateNew(Texts.MenuOptions_MusicVolume, null, false, true));
             MenuItems.Add(SMenuItem.CreateNew(Texts.MenuOptions_Vibration, OptionsMenu_VibrationEventHandler, false, true));
-            MenuItems.Add(SMenuItem.CreateNew(Texts.MenuOptions_SelectBackdground, OptionsMenu_SelectBackgroundEventHandler, false));
+            MenuItems.Add(SMenuItem.CreateNew(Texts.MenuOptions_SelectBackground, OptionsMenu_SelectBackgroundEventHandler, false));
             MenuItems.Add(SMenuItem.CreateNew(Texts.MenuOptions_Back, OptionsMenu_BackAndSaveEventHandler, false));
 
             this.PanelContentGridHeight = this.MenuItems.Count;
@@ -53,7 +53,7 @@ namespace VelvoVik
                 SelectedIndex = 0;
             }
 
-            LongestOptionWithValueStringWidth = GetLongestMenuiItemStringWidth();
+            LongestOptionWithValueStringWidth = GetLongestMenuItemStringWidth();
             NumberWidth = (int) Textures.MenuSpriteFont.MeasureString("0").X;
             // Width is a 40-pixel margin, plus the longest label, plus room for 30 "I" meter bars.
             PanelContentWidth = 40 + LongestOptionWithValueStringWidth + 30 * Convert.ToInt32(Textures.MenuSpriteFont.MeasureString("I").X);

@@ -552,8 +552,8 @@ namespace VelvoVik
 
 
             // Uses the icon's width as the horizontal gap between the two button prompts.
-            int buttonHeight = Textures.ButtonA.Width;
-            int verticalSeparation = buttonHeight / 2 - 5;
+            int buttonWidth = Textures.ButtonA.Width;
+            int verticalSeparation = buttonWidth / 2 - 5;
 
 
             #region Draw Background
@@ -591,14 +591,14 @@ namespace VelvoVik
                 int lengthButtonB = (int)spriteFont.MeasureString(buttonBText).X;
                 // The total width is the two icons, the two texts and one icon-width gap, so the
                 // pair can be centred as a group.
-                int textLenght = lengthButtonA + lengthButtonB + buttonHeight + Textures.ButtonA.Width * 2;
+                int textLenght = lengthButtonA + lengthButtonB + buttonWidth + Textures.ButtonA.Width * 2;
 
                 float xLocationButtonA = xPos + ((KeyboardWidth - textLenght) / 2);
                 Vector2 buttonATextLocation = new Vector2(xLocationButtonA + Textures.ButtonA.Width, yLocationButton);
-                Vector2 buttonBTextLocation = new Vector2(xLocationButtonA + Textures.ButtonA.Width + lengthButtonA + buttonHeight + Textures.ButtonB.Width, yLocationButton);
+                Vector2 buttonBTextLocation = new Vector2(xLocationButtonA + Textures.ButtonA.Width + lengthButtonA + buttonWidth + Textures.ButtonB.Width, yLocationButton);
 
                 mySpriteBatch.Draw(Textures.ButtonA, new Vector2(xLocationButtonA, yLocationButton - 2), Color.White);
-                mySpriteBatch.Draw(Textures.ButtonB, new Vector2(xLocationButtonA + Textures.ButtonA.Width + lengthButtonA + buttonHeight, yLocationButton - 2), Color.White);
+                mySpriteBatch.Draw(Textures.ButtonB, new Vector2(xLocationButtonA + Textures.ButtonA.Width + lengthButtonA + buttonWidth, yLocationButton - 2), Color.White);
 
                 DrawStringWithShadow(mySpriteBatch, spriteFont, buttonAText, buttonATextLocation, ShadowOffsetSmall, Color.White, TextShadowColor);
                 DrawStringWithShadow(mySpriteBatch, spriteFont, buttonBText, buttonBTextLocation, ShadowOffsetSmall, Color.White, TextShadowColor);

@@ -177,7 +177,7 @@ namespace VelvoVik
         /// go 15, 13, 11, 9, 7, 5, 5, …
         /// </summary>
         public const Int32 WaitToRepeatKeyPauseAcceleration = 2;
-        public const Int32 WaitToRepeatKeyPauseMinimun = 5;
+        public const Int32 WaitToRepeatKeyPauseMinimum = 5;
         
         /// <summary>
         /// Changed only by face, shoulder, Start and Back presses. Directions never change it.
@@ -349,7 +349,7 @@ namespace VelvoVik
         /// Call after menus have read input. If it runs first, it reloads a counter at 0 before
         /// anyone sees it, and held keys never repeat.
         /// </summary>
-        public static void Update2()
+        public static void UpdateRepeatCounters()
         {
             //Intermitent pause
             if (IntermitentWaitToRepeatCounter == 0)
@@ -370,11 +370,11 @@ namespace VelvoVik
             {
                 if (PressedState.Left || PressedState.Right || PressedState.Up || PressedState.Down)
                 {
-                    // When the pause starts at 0, this clamps it to 5. Line 335 then overrides it
+                    // When the pause starts at 0, this clamps it to 5. The reset below then overrides it
                     // with the full 15 on that same first press.
                     AcceleratedWaitToRepeatPause -= Input.WaitToRepeatKeyPauseAcceleration;
-                    if (AcceleratedWaitToRepeatPause < Input.WaitToRepeatKeyPauseMinimun)
-                        AcceleratedWaitToRepeatPause = Input.WaitToRepeatKeyPauseMinimun;
+                    if (AcceleratedWaitToRepeatPause < Input.WaitToRepeatKeyPauseMinimum)
+                        AcceleratedWaitToRepeatPause = Input.WaitToRepeatKeyPauseMinimum;
 
                     AcceleratedWaitToRepeatCounter = AcceleratedWaitToRepeatPause;
                 }

@@ -290,26 +290,26 @@ namespace VelvoVik
 		{
 			// Returns 0 when no texts are passed.
 			float Longest = 0;
-			float I;
+			float Width;
 			foreach (string Text in Texts)
 			{
-				I = Textures.MenuSpriteFont.MeasureString(Text).X;
-				if (I > Longest)
-					Longest = I;
+				Width = Textures.MenuSpriteFont.MeasureString(Text).X;
+				if (Width > Longest)
+					Longest = Width;
 			}
 
 			return Convert.ToInt32(Longest);
 		}
 
-		public int GetLongestMenuiItemStringWidth()
+		public int GetLongestMenuItemStringWidth()
 		{
 			float Longest = 0;
-			float I;
+			float Width;
 			foreach (SMenuItem Line in MenuItems)
 			{
-				I = Textures.MenuSpriteFont.MeasureString(Line.Text).X;
-				if (I > Longest)
-					Longest = I;
+				Width = Textures.MenuSpriteFont.MeasureString(Line.Text).X;
+				if (Width > Longest)
+					Longest = Width;
 			}
 
 			return Convert.ToInt32(Longest);

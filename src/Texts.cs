@@ -34,7 +34,7 @@ namespace VelvoVik
         public static String MenuOptions_SoundVolume = "Sound Volume:";
         public static String MenuOptions_MusicVolume = "Music Volume:";
         public static String MenuOptions_Vibration = "Vibration:";
-        public static String MenuOptions_SelectBackdground = "Select Background";
+        public static String MenuOptions_SelectBackground = "Select Background";
         public static String MenuOptions_Back = "Back";
         public static String MenuOptions_Enabled = "Enabled";
         public static String MenuOptions_Disabled = "Disabled";

@@ -34,7 +34,7 @@ namespace Hangman.Tests
                 Assert.Equal(0.35f * 29 / 30, MediaPlayer.Volume, 0.0001f);
                 yield return Press(Keys.Down, Keys.Right);
                 Assert.False(Globals.Options.VibrationEnabled);
-                yield return Choose(Texts.MenuOptions_SelectBackdground);
+                yield return Choose(Texts.MenuOptions_SelectBackground);
                 Assert.IsType<CMenuBackground>(MenuManager.CurrentMenu);
                 yield return Press(Keys.Right, Keys.Up, Keys.Up, Keys.Right, Keys.Right, Keys.Enter);
                 Assert.Same(Globals.MenuOptions, MenuManager.CurrentMenu);
