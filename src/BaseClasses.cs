@@ -90,7 +90,7 @@ namespace VelvoVik
         {
             try
             {
-                SerializeToFile("Options.dat", Options);
+                SerializeToFile(Constants.OptionsFileName, Options);
             }
             catch
             {
@@ -104,7 +104,7 @@ namespace VelvoVik
         {
             try
             {
-                SerializeToFile("HighScores.dat", HighScores);
+                SerializeToFile(Constants.HighScoresFileName, HighScores);
             }
             catch
             {
@@ -118,7 +118,7 @@ namespace VelvoVik
         {
             try
             {
-                SerializeToFile("UsedWords.dat", UsedWordsCategories);
+                SerializeToFile(Constants.UsedWordsFileName, UsedWordsCategories);
             }
             catch
             {
@@ -132,7 +132,7 @@ namespace VelvoVik
         {
             try
             {
-                DeserializeFromFile("Options.dat", out Options);
+                DeserializeFromFile(Constants.OptionsFileName, out Options);
             }
             catch (Exception)
             {
@@ -151,7 +151,7 @@ namespace VelvoVik
         {
             try
             {
-                DeserializeFromFile("HighScores.dat", out HighScores);
+                DeserializeFromFile(Constants.HighScoresFileName, out HighScores);
             }
             catch (Exception)
             {
@@ -171,7 +171,7 @@ namespace VelvoVik
         {
             try
             {
-                DeserializeFromFile("UsedWords.dat", out UsedWordsCategories);
+                DeserializeFromFile(Constants.UsedWordsFileName, out UsedWordsCategories);
             }
             catch (Exception)
             {
@@ -202,7 +202,7 @@ namespace VelvoVik
                     {
                         highScores.Insert(insertAtIndex, newHighScore);
                         LastHighScoreIndex = insertAtIndex;
-                        if (highScores.Count > 10)
+                        if (highScores.Count > Constants.MaxHighScoresCount)
                         {
                             highScores.RemoveAt(highScores.Count - 1);
                         }
@@ -212,7 +212,7 @@ namespace VelvoVik
                 }
             }
 
-            if (highScores.Count < 10)
+            if (highScores.Count < Constants.MaxHighScoresCount)
             {
                 if (addAndSave)
                 {
@@ -362,7 +362,7 @@ namespace VelvoVik
             OriginalWordsCategories = new List<CCategory>();
             CCategory currentCategory = null;
             string readLine;
-            using (StreamReader wordFile = File.OpenText("Hangman.wds"))
+            using (StreamReader wordFile = File.OpenText(Constants.WordsFileName))
             {
                 while (!wordFile.EndOfStream)
                 {
@@ -399,15 +399,15 @@ namespace VelvoVik
 #endif
     public class COptions
     {
-        public float SoundVolumeFactor { get { return 0.35f * ((float)(this.SoundVolumeBars) / 30f); } }
-        public float MusicVolumeFactor { get { return 0.35f * (float)(this.MusicVolumeBars) / 30f; } }
+        public float SoundVolumeFactor { get { return Constants.SoundEffectBaseVolume * ((float)this.SoundVolumeBars / Constants.TotalVolumeBars); } }
+        public float MusicVolumeFactor { get { return Constants.MediaPlayerBaseVolume * this.MusicVolumeBars / Constants.TotalVolumeBars; } }
         [XmlIgnore]
         public Texture2D BackgroundTexture;
 
         public bool VibrationEnabled = true;
         public int BackgroundFileNumber = 8;
-        public int SoundVolumeBars = 30;
-        public int MusicVolumeBars = 30;
+        public int SoundVolumeBars = Constants.TotalVolumeBars;
+        public int MusicVolumeBars = Constants.TotalVolumeBars;
     }
 
 #if !WINDOWS_PHONE && !DEBUG
@@ -450,8 +450,8 @@ namespace VelvoVik
             this.MyGraphicsDeviceManager = new GraphicsDeviceManager(this);
             Content.RootDirectory = "Content";
 
-            MyGraphicsDeviceManager.PreferredBackBufferWidth = 1280;
-            MyGraphicsDeviceManager.PreferredBackBufferHeight = 720;
+            MyGraphicsDeviceManager.PreferredBackBufferWidth = Constants.ScreenWidth;
+            MyGraphicsDeviceManager.PreferredBackBufferHeight = Constants.ScreenHeight;
             MyGraphicsDeviceManager.SynchronizeWithVerticalRetrace = true ;
 
             IsFixedTimeStep = false ;

@@ -86,7 +86,7 @@ namespace VelvoVik
 			var highScores = Globals.HighScores[(int)DifficultyToShow];
 
 			// Always draws ten ranks; rows past the stored count show only the rank number.
-			for (var lineIndex = 0;lineIndex < 10;lineIndex++)
+			for (var lineIndex = 0;lineIndex < Constants.MaxHighScoresCount;lineIndex++)
 			{
 				var y = Grid2PixelY(2 + lineIndex);
 

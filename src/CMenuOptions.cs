@@ -56,7 +56,7 @@ namespace VelvoVik
             LongestOptionWithValueStringWidth = GetLongestMenuItemStringWidth();
             NumberWidth = (int) Textures.MenuSpriteFont.MeasureString("0").X;
             // Width is a 40-pixel margin, plus the longest label, plus room for 30 "I" meter bars.
-            PanelContentWidth = 40 + LongestOptionWithValueStringWidth + 30 * Convert.ToInt32(Textures.MenuSpriteFont.MeasureString("I").X);
+            PanelContentWidth = 40 + LongestOptionWithValueStringWidth + Constants.TotalVolumeBars * Convert.ToInt32(Textures.MenuSpriteFont.MeasureString("I").X);
         }
 
         public override bool MenuItemsCentered
@@ -87,7 +87,7 @@ namespace VelvoVik
 
                     // Draws 30 bars, one per volume step. Bars up to the current value are lit. At
                     // 12, bars 1 to 12 are green and 13 to 30 are grey.
-                    for (int i = 1; i <= 30; i++)
+                    for (int i = 1; i <= Constants.TotalVolumeBars; i++)
                     {
                         Color myPulseColor;
                         if (myCounter == 0)
@@ -200,14 +200,12 @@ namespace VelvoVik
                                 {
                                     MenuWaitToRepeatKeyCounter = Constants.MenuWaitToRepeatKeyLongPause;
                                 }
-                                // The upper limit of 30 matches the 30 bars drawn and
-                                // Constants.TotalVolumeBars.
-                                if (SelectedIndex == 0 && Globals.Options.SoundVolumeBars < 30)
+                                if (SelectedIndex == 0 && Globals.Options.SoundVolumeBars < Constants.TotalVolumeBars)
                                 {
                                     Globals.Options.SoundVolumeBars++;
                                     Sounds.MenuMove.Play();
                                 }
-                                if (SelectedIndex == 1 && Globals.Options.MusicVolumeBars < 30)
+                                if (SelectedIndex == 1 && Globals.Options.MusicVolumeBars < Constants.TotalVolumeBars)
                                 {
                                     Globals.Options.MusicVolumeBars++;
                                     Sounds.MenuMove.Play();

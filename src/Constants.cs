@@ -22,7 +22,7 @@ namespace VelvoVik
         public const int VerticalSafeArea = 65;
 
         /// <summary>
-        /// Must equal the 30 bars drawn and the 30 upper limit used in CMenuOptions.
+        /// Sound and music volume each run from 0 to this many bars.
         /// </summary>
         public const int TotalVolumeBars = 30;
         public const float SoundEffectBaseVolume = 0.35f;

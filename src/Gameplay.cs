@@ -132,28 +132,28 @@ namespace VelvoVik
             
             // Nine buttons per row with eight 15-pixel gaps between them (8 * 15 = 120), matching
             // the spacing used in DrawKeyboard.
-            KeyboardWidth = 9 * Textures.KeyboardButtonEnabled.Width + 120;
+            KeyboardWidth = Constants.KeyboardButtonsPerLine * Textures.KeyboardButtonEnabled.Width + 120;
             // Three rows with two 15-pixel gaps between them (2 * 15 = 30).
-            KeyboardHeight = 3 * Textures.KeyboardButtonEnabled.Height + 30;
+            KeyboardHeight = Constants.KeyboardLines * Textures.KeyboardButtonEnabled.Height + 30;
 
 
-            NormalHangmanX = 100; 
-            NormalKeyboardX = 1180 - KeyboardWidth; 
+            NormalHangmanX = Constants.HorizontalSafeArea; 
+            NormalKeyboardX = Constants.ScreenWidth - Constants.HorizontalSafeArea - KeyboardWidth; 
             NormalKeyboardY = 280;
             NormalCategoryY = 53;
             NormalWordY = 130;
             // Places the three scoreboard lines, one font height each, so they end near y = 655.
             // The +10 moves the block down slightly.
-            NormalScoreboardY = 655 - (int)Textures.ScoreboardSpriteFont.MeasureString("H").Y * 3 + 10;
+            NormalScoreboardY = Constants.ScreenHeight - Constants.VerticalSafeArea - (int)Textures.ScoreboardSpriteFont.MeasureString("H").Y * 3 + 10;
             // The Starting* values lie just off screen: left for the hangman page, right for the
             // keyboard, above for the category and word, below for the scoreboard. The intro and
             // outro animations slide from these to the Normal* values.
             StartingHangmanX = -Textures.Page.Width;
-            StartingKeyboardX = 1280;
+            StartingKeyboardX = Constants.ScreenWidth;
             StartingCategoryY = -(int)Textures.CategorySpriteFont.MeasureString("H").Y;
             // The extra 13 pixels cover the underscores, which are drawn 13 pixels below the word.
-            StartingWordY = -(int)Textures.WordSpriteFont.MeasureString("H").Y - 13;
-            StartingScoreboardY = 720;
+            StartingWordY = -(int)Textures.WordSpriteFont.MeasureString("H").Y - Constants.WordUnderscoresSeparation;
+            StartingScoreboardY = Constants.ScreenHeight;
             
             // Counts words started in this run, across games. The trial limit in Update compares
             // against it.
@@ -267,7 +267,7 @@ namespace VelvoVik
 
             // A 9 x 3 grid has 27 cells for 26 letters. The last cell, [8, 2], stays null, and the
             // navigation and draw code both depend on that.
-            Buttons = new CButton[9, 3];
+            Buttons = new CButton[Constants.KeyboardButtonsPerLine, Constants.KeyboardLines];
             char nextChar = 'A';
             for (int j = 0; j < Buttons.GetLength(1); j++)
                 for (int i = 0; i < Buttons.GetLength(0); i++)
@@ -290,10 +290,10 @@ namespace VelvoVik
             SelectedButtonPoint = new Point(4, 1);
 
             // Ten wrong guesses are allowed, or six on Hard (10 - 4).
-            WrongLettersLeft = 10;
+            WrongLettersLeft = Constants.MaxGuessesCount;
 
             if (Difficulty == EDifficulty.Hard)
-                WrongLettersLeft = WrongLettersLeft - 4;
+                WrongLettersLeft = WrongLettersLeft - Constants.HardDifficultyGuessesPenalty;
 
             HangmanDrawing.Reset(Difficulty);
 
@@ -346,7 +346,7 @@ namespace VelvoVik
             // The frame runs 0 to 60, so frame / 60 goes from 0 to 1 and eases between the
             // off-screen and resting positions. The same pattern is used for the word, keyboard
             // and scoreboard.
-            float normalYPos = MathHelper.SmoothStep(StartingCategoryY, NormalCategoryY, GameplayGraphicsInOutFrame / 60f);
+            float normalYPos = MathHelper.SmoothStep(StartingCategoryY, NormalCategoryY, GameplayGraphicsInOutFrame / (float)Constants.GameplayGraphicsInOutTotalFrames);
             DrawStringWithShadowCenteredInPoint(mySpriteBatch, Textures.CategorySpriteFont, CurrentWordCategory, new Vector2(640, normalYPos), ShadowOffset, new Color(201, 245, 255), TextShadowColor);
         }
         
@@ -357,7 +357,7 @@ namespace VelvoVik
             if (GameplayState == EGameplayState.GameplayGraphicsIn)
                 return;
 
-            float normalYPos = MathHelper.SmoothStep(StartingWordY, NormalWordY, GameplayGraphicsInOutFrame / 60f);
+            float normalYPos = MathHelper.SmoothStep(StartingWordY, NormalWordY, GameplayGraphicsInOutFrame / (float)Constants.GameplayGraphicsInOutTotalFrames);
 
             string letters = "";
             string underscores = "";
@@ -382,9 +382,9 @@ namespace VelvoVik
             // Centres the whole word as if every letter were present. For example, 10 letters * 54
             // = 540, giving x = (1280 - 540) / 2 = 370. This keeps the position fixed while
             // letters appear.
-            Vector2 wordLocation = new Vector2((1280 - Word.Count * letterSpacing) / 2, normalYPos);
-            Vector2 wordUnderscoresLocation = new Vector2(wordLocation.X - 2, wordLocation.Y + 13);
-            if (KeyboardFadeOutFrame >= 60)
+            Vector2 wordLocation = new Vector2((Constants.ScreenWidth - Word.Count * letterSpacing) / 2, normalYPos);
+            Vector2 wordUnderscoresLocation = new Vector2(wordLocation.X - 2, wordLocation.Y + Constants.WordUnderscoresSeparation);
+            if (KeyboardFadeOutFrame >= Constants.KeyboardFadeOutTotalFrames)
                 DrawStringMonospacedWithShadow(mySpriteBatch, Textures.WordSpriteFont, wrongLetters, wordLocation, ShadowOffset, new Color(255, 70, 70), TextShadowColor, letterSpacing);
             DrawStringMonospacedWithShadow(mySpriteBatch, Textures.WordSpriteFont, letters, wordLocation, ShadowOffset, Color.White, TextShadowColor, letterSpacing);
             DrawStringMonospacedWithShadow(mySpriteBatch, Textures.WordSpriteFont, underscores, wordUnderscoresLocation, ShadowOffset, Color.White, TextShadowColor, letterSpacing);
@@ -392,10 +392,10 @@ namespace VelvoVik
 
         public static void DrawKeyboard(SpriteBatch mySpriteBatch)
         {
-            float xPos = MathHelper.SmoothStep(StartingKeyboardX, NormalKeyboardX, GameplayGraphicsInOutFrame / 60f);
+            float xPos = MathHelper.SmoothStep(StartingKeyboardX, NormalKeyboardX, GameplayGraphicsInOutFrame / (float)Constants.GameplayGraphicsInOutTotalFrames);
             // Opacity goes from 1 at frame 0 to 0 at frame 60, so the keyboard fades out at the
             // end of a word.
-            float keyboardFade = KeyboardFadeOutFrame / 60f;
+            float keyboardFade = KeyboardFadeOutFrame / (float)Constants.KeyboardFadeOutTotalFrames;
             keyboardFade = MathHelper.SmoothStep(1f, 0f, keyboardFade);
 
             for (int Y = 0; Y < Buttons.GetLength(1); Y++)
@@ -408,7 +408,7 @@ namespace VelvoVik
                     Texture2D buttonTexture;
                     Color textColor;
 
-                    Vector2 buttonLocation = new Vector2(xPos + X * (Textures.KeyboardButtonEnabled.Width + 15), NormalKeyboardY + Y * (Textures.KeyboardButtonEnabled.Width + 15));
+                    Vector2 buttonLocation = new Vector2(xPos + X * (Textures.KeyboardButtonEnabled.Width + Constants.KeyboardButtonsSeparation), NormalKeyboardY + Y * (Textures.KeyboardButtonEnabled.Width + Constants.KeyboardButtonsSeparation));
                     Vector2 shadowLocation = new Vector2(buttonLocation.X + ShadowOffsetKeyboard, buttonLocation.Y + ShadowOffsetKeyboard);
 
                     if (Buttons[X, Y].Used)
@@ -459,7 +459,7 @@ namespace VelvoVik
 
         public static void DrawScoreboard(SpriteBatch mySpriteBatch)
         {
-            float yPos = MathHelper.SmoothStep(StartingScoreboardY, NormalScoreboardY, GameplayGraphicsInOutFrame / 60f);
+            float yPos = MathHelper.SmoothStep(StartingScoreboardY, NormalScoreboardY, GameplayGraphicsInOutFrame / (float)Constants.GameplayGraphicsInOutTotalFrames);
 
             SpriteFont spriteFont = Textures.ScoreboardSpriteFont;
             int characterWidth = (int)spriteFont.MeasureString("0").X;
@@ -494,7 +494,7 @@ namespace VelvoVik
         /// </summary>
         public static void DrawCongratulationsOrGameOver(SpriteBatch mySpriteBatch)
         {
-            float xPos = MathHelper.SmoothStep(StartingKeyboardX, NormalKeyboardX, GameplayGraphicsInOutFrame / 60f);
+            float xPos = MathHelper.SmoothStep(StartingKeyboardX, NormalKeyboardX, GameplayGraphicsInOutFrame / (float)Constants.GameplayGraphicsInOutTotalFrames);
 
             bool drawGameOver;
 
@@ -618,7 +618,7 @@ namespace VelvoVik
             DrawCategory(mySpriteBatch);
             DrawWord(mySpriteBatch);
             DrawScoreboard(mySpriteBatch);
-            if (KeyboardFadeOutFrame >= 60)
+            if (KeyboardFadeOutFrame >= Constants.KeyboardFadeOutTotalFrames)
                 DrawCongratulationsOrGameOver(mySpriteBatch);
             else
                 DrawKeyboard(mySpriteBatch);
@@ -781,10 +781,10 @@ namespace VelvoVik
                 button.Used = true;
 
                 if (UncoverLetter(button.Character))
-                    Score += 100;
+                    Score += Constants.PointsPerLetterGuessed;
                 else
                 {
-                    Score = Score - 50;
+                    Score += Constants.PointsPerLetterFailed;
                     WrongLettersLeft--;
 
                     HangmanDrawing.DrawNext();
@@ -892,7 +892,7 @@ namespace VelvoVik
                     #endregion
 
                     GameplayGraphicsInOutFrame++;
-                    if (GameplayGraphicsInOutFrame >= 60)
+                    if (GameplayGraphicsInOutFrame >= Constants.GameplayGraphicsInOutTotalFrames)
                         GameplayState = EGameplayState.WordIn;
                     break;
                 #endregion
@@ -902,7 +902,7 @@ namespace VelvoVik
                     // Counts back from 60 to 0. The frame counter is assumed to be at 60 when this
                     // state is entered, which holds because it is not changed after the slide-in
                     // ends.
-                    if (GameplayGraphicsInOutFrame == 60)
+                    if (GameplayGraphicsInOutFrame == Constants.GameplayGraphicsInOutTotalFrames)
                         Sounds.TransitionOut.Play();
                     #endregion
 
@@ -929,7 +929,7 @@ namespace VelvoVik
                     WordInFrame++;
                     // One letter is revealed every 10 frames. For example, an 8-letter word takes
                     // 80 frames to appear. Whitespace is revealed silently.
-                    if (WordInFrame >= 10)
+                    if (WordInFrame >= Constants.FramesPerLetterToDraw)
                     {
                         WordInFrame = 0;
                         WordLettersToDraw++;
@@ -948,13 +948,13 @@ namespace VelvoVik
                     // Frame 59 is reached exactly once because the counter increments right after,
                     // so the bonus and high-score check happen once per word. This occurs just
                     // before the panel replaces the keyboard.
-                    if (KeyboardFadeOutFrame == 59)
+                    if (KeyboardFadeOutFrame == Constants.KeyboardFadeOutTotalFrames - 1)
                     {
                         if (GameplayState == EGameplayState.Congratulations)
                         {
                             // A completed word adds a 1000-point bonus on top of the 100 points
                             // per correct letter.
-                            Score += 1000;
+                            Score += Constants.PointsPerWordGuessed;
                             WordsGuessed++;
                             Sounds.Congratulations.Play();
                         }
@@ -968,7 +968,7 @@ namespace VelvoVik
                     #region Fade Out Keyboard
                     // The keyboard fades for 60 frames, and buttons are ignored until the fade is
                     // done.
-                    if (KeyboardFadeOutFrame < 60)
+                    if (KeyboardFadeOutFrame < Constants.KeyboardFadeOutTotalFrames)
                     {
                         KeyboardFadeOutFrame++;
                         break;

@@ -46,13 +46,13 @@ namespace VelvoVik
 			Step = -1;
 			DrawingNext = false;
 			if (difficulty == EDifficulty.Hard)
-				Step += 4;
+				Step += Constants.HardDifficultyGuessesPenalty;
 		}
 
 		public static void Draw(SpriteBatch mySpriteBatch)
 		{
 			// Slides in from the start position over 60 in/out frames.
-			float HangmanOffsetX = MathHelper.SmoothStep(Gameplay.StartingHangmanX, Gameplay.NormalHangmanX, Gameplay.GameplayGraphicsInOutFrame / 60f);
+			float HangmanOffsetX = MathHelper.SmoothStep(Gameplay.StartingHangmanX, Gameplay.NormalHangmanX, Gameplay.GameplayGraphicsInOutFrame / (float)Constants.GameplayGraphicsInOutTotalFrames);
 			Vector2 Location = new Vector2(HangmanOffsetX, Gameplay.NormalKeyboardY);
 
 			// Dibujamos la página
@@ -74,7 +74,7 @@ namespace VelvoVik
 			{
 				// Reveals the stroke over 41 frames, e.g. a 100-pixel span shows 48 pixels at
 				// frame 20.
-				int CurrentOffset = Math.Abs(FromCoordinate - ToCoordinate) * CurrentFrame / 41;
+				int CurrentOffset = Math.Abs(FromCoordinate - ToCoordinate) * CurrentFrame / Constants.HangmanDrawingFramesPerStep;
 				Rectangle VariableRectangle = new Rectangle();
 				if (DrawingDirection == EDrawingDirection.Left || DrawingDirection == EDrawingDirection.Right)
 				{
@@ -118,7 +118,7 @@ namespace VelvoVik
 			{
 				CurrentFrame++;
 				// Frame 41 ends the animation, after which the stroke is drawn whole.
-				if (CurrentFrame >= 41)
+				if (CurrentFrame >= Constants.HangmanDrawingFramesPerStep)
 				{
 					DrawingNext = false;
 				}

@@ -89,7 +89,7 @@ namespace VelvoVik
 			get 
 			{
 			    // Centres horizontally on a 1280-wide screen, e.g. a 600-wide panel gives X = 340.
-			    return (1280 - PanelWidth) / 2;
+			    return (Constants.ScreenWidth - PanelWidth) / 2;
 			}
 		}
 
@@ -101,11 +101,11 @@ namespace VelvoVik
 				{
 					// Centres the panel in the space left under the title, then lifts it 25
 					// pixels.
-					return MenuManager.TitleY + Textures.Title.Height + (720 - (MenuManager.TitleY + Textures.Title.Height) - PanelHeight) / 2 - 25;
+					return MenuManager.TitleY + Textures.Title.Height + (Constants.ScreenHeight - (MenuManager.TitleY + Textures.Title.Height) - PanelHeight) / 2 - 25;
 				}
 				else
 				{
-					return (720 - PanelHeight) / 2; 
+					return (Constants.ScreenHeight - PanelHeight) / 2; 
 				}
 			}
 		}
@@ -244,7 +244,7 @@ namespace VelvoVik
 		{
 			int StringWidth = (int)Textures.MenuBoldSpriteFont.MeasureString(Text).X;
 
-			int X = ((1280 - StringWidth) / 2);
+			int X = ((Constants.ScreenWidth - StringWidth) / 2);
 			DrawStringWithShadowBold(MySpriteBatch, Text, new Vector2(X, LocationY), TextColor);
 		}
 
@@ -430,11 +430,11 @@ namespace VelvoVik
 
 				// Centre X is measured with the font the item will be drawn in, bold when
 				// selected.
-				Vector2 Location = new Vector2((1280 - Convert.ToInt32((i == SelectedIndex ? Textures.MenuBoldSpriteFont : Textures.MenuSpriteFont).MeasureString(Line).X)) / 2, Grid2PixelY(GridY));
+				Vector2 Location = new Vector2((Constants.ScreenWidth - Convert.ToInt32((i == SelectedIndex ? Textures.MenuBoldSpriteFont : Textures.MenuSpriteFont).MeasureString(Line).X)) / 2, Grid2PixelY(GridY));
 				if (!MenuItemsCentered)
 					Location.X = PanelX + 40;
 				if (i == SelectedIndex)
-				    Location.X += (float)(Math.Sin(AnimationAngle) * 2);
+				    Location.X += (float)(Math.Sin(AnimationAngle) * Constants.MenuAnimationRadius);
 
                 string Text = MenuItems[i].Text;
                 if (i == SelectedIndex)

@@ -20,7 +20,7 @@ namespace VelvoVik
 			CurrentSongIndex = 0;
 
 			Playlist = new List<Song>();
-			for (var songIndex = 1;songIndex <= 7;songIndex++)
+			for (var songIndex = 1;songIndex <= Constants.NumberOfSongs;songIndex++)
 			{
 				Playlist.Add(contentManager.Load<Song>("Song" + songIndex));
 			}

@@ -101,7 +101,7 @@ namespace VelvoVik
                 for (int x = 0; x <= Backgrounds.GetUpperBound(0); x++)
                 {
                     Backgrounds[x, y].FileNumber = fileNumber;
-                    using (Stream stream = TitleContainer.OpenStream("Backgrounds\\" + fileNumber + ".jpg"))
+                    using (Stream stream = TitleContainer.OpenStream("Backgrounds\\" + fileNumber + Constants.LevelBackgroundsExtension))
                         Backgrounds[x, y].Texture = Texture2D.FromStream(Globals.GameInstance.GraphicsDevice, stream);
                     using (Stream stream = TitleContainer.OpenStream("Backgrounds\\" + fileNumber + "_resize.png"))
                         Backgrounds[x, y].ThumbnailTexture = Texture2D.FromStream(Globals.GameInstance.GraphicsDevice, stream);

@@ -64,7 +64,7 @@ namespace VelvoVik
 
 		public static void CreateHangmanDrawingVibration()
 		{
-			CreateVibration(1, 0.0f, 41);
+			CreateVibration(1, 0.0f, Constants.HangmanDrawingFramesPerStep);
 		}
 
 		public static void CreateHangmanGameOverVibration()
