@@ -461,7 +461,6 @@ namespace VelvoVik
         protected override void Initialize()
         {
             base.Initialize();
-            string language = System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
             Texts.LoadEnglish();
             Globals.LoadWords();
             Gameplay.Initialize();

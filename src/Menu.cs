@@ -133,9 +133,9 @@ namespace VelvoVik
 		public void UpdateAnimation()
 		{
 			AnimationAngle += MathHelper.Pi / 20;
-			if(AnimationAngle > Microsoft.Xna.Framework.MathHelper.TwoPi)
+			if(AnimationAngle > MathHelper.TwoPi)
 			{
-				AnimationAngle -= Microsoft.Xna.Framework.MathHelper.TwoPi;
+				AnimationAngle -= MathHelper.TwoPi;
 			}
 		}
 
@@ -236,7 +236,7 @@ namespace VelvoVik
 		{
 			// Centres on the fixed per-character width and not on measured text; integer division
 			// drops odd halves.
-			Location.X -= Convert.ToInt32((Text.Length * NumberWidth / 2));
+			Location.X -= Text.Length * NumberWidth / 2;
 			DrawStringWithShadowMonospaced(MySpriteBatch, Text, Location, TextColor, NumberWidth);
 		}
 
@@ -436,11 +436,10 @@ namespace VelvoVik
 				if (i == SelectedIndex)
 				    Location.X += (float)(Math.Sin(AnimationAngle) * Constants.MenuAnimationRadius);
 
-                string Text = MenuItems[i].Text;
                 if (i == SelectedIndex)
-					this.DrawStringWithShadowBold(mySpriteBatch, Text, Location, MyColorDependingOnState);
+					this.DrawStringWithShadowBold(mySpriteBatch, Line, Location, MyColorDependingOnState);
 				else
-					this.DrawStringWithShadow(mySpriteBatch, Text, Location, MyColorDependingOnState);
+					this.DrawStringWithShadow(mySpriteBatch, Line, Location, MyColorDependingOnState);
 			}
 		}
 
