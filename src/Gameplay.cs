@@ -464,26 +464,26 @@ namespace VelvoVik
             SpriteFont spriteFont = Textures.ScoreboardSpriteFont;
             int characterWidth = (int)spriteFont.MeasureString("0").X;
             int spriteFontHeight = (int)spriteFont.MeasureString("H").Y;
-            int lenghtPuntuLocation = (int)spriteFont.MeasureString(Texts.Scoreboard_Score).X;
-            int lenghtWordsLocation = (int)spriteFont.MeasureString(Texts.Scoreboard_WordsGuessed).X;
-            int lenghtErrorsLocation = (int)spriteFont.MeasureString(Texts.Scoreboard_WrongLettersLeft).X;
+            int lengthScoreLocation = (int)spriteFont.MeasureString(Texts.Scoreboard_Score).X;
+            int lengthWordsLocation = (int)spriteFont.MeasureString(Texts.Scoreboard_WordsGuessed).X;
+            int lengthErrorsLocation = (int)spriteFont.MeasureString(Texts.Scoreboard_WrongLettersLeft).X;
 
             // The block is centred under the keyboard area, using the width of the wrong-letters
             // label plus one digit.
-            Vector2 puntuLocation = new Vector2(NormalKeyboardX + (KeyboardWidth - lenghtErrorsLocation - characterWidth) / 2, yPos);
-            Vector2 wordsLocation = puntuLocation + new Vector2(0, spriteFontHeight);
-            Vector2 errorsLocation = puntuLocation + new Vector2(0, spriteFontHeight * 2);
+            Vector2 scoreLocation = new Vector2(NormalKeyboardX + (KeyboardWidth - lengthErrorsLocation - characterWidth) / 2, yPos);
+            Vector2 wordsLocation = scoreLocation + new Vector2(0, spriteFontHeight);
+            Vector2 errorsLocation = scoreLocation + new Vector2(0, spriteFontHeight * 2);
 
             #region Static Text
 
-            DrawStringWithShadow(mySpriteBatch, spriteFont, Texts.Scoreboard_Score, puntuLocation, ShadowOffsetSmall, Color.White, TextShadowColor);
+            DrawStringWithShadow(mySpriteBatch, spriteFont, Texts.Scoreboard_Score, scoreLocation, ShadowOffsetSmall, Color.White, TextShadowColor);
             DrawStringWithShadow(mySpriteBatch, spriteFont, Texts.Scoreboard_WordsGuessed, wordsLocation, ShadowOffsetSmall, Color.White, TextShadowColor);
             DrawStringWithShadow(mySpriteBatch, spriteFont, Texts.Scoreboard_WrongLettersLeft, errorsLocation, ShadowOffsetSmall, Color.White, TextShadowColor);
             #endregion
 
-            DrawStringMonospacedWithShadow(mySpriteBatch, spriteFont, Score.ToString(), puntuLocation + new Vector2(lenghtPuntuLocation, 0), ShadowOffsetSmall, Color.White, TextShadowColor, characterWidth);
-            DrawStringMonospacedWithShadow(mySpriteBatch, spriteFont, WordsGuessed.ToString(), wordsLocation + new Vector2(lenghtWordsLocation, 0), ShadowOffsetSmall, Color.White, TextShadowColor, characterWidth);
-            DrawStringMonospacedWithShadow(mySpriteBatch, spriteFont, WrongLettersLeft.ToString(), errorsLocation + new Vector2(lenghtErrorsLocation, 0), ShadowOffsetSmall, Color.White, TextShadowColor, characterWidth);
+            DrawStringMonospacedWithShadow(mySpriteBatch, spriteFont, Score.ToString(), scoreLocation + new Vector2(lengthScoreLocation, 0), ShadowOffsetSmall, Color.White, TextShadowColor, characterWidth);
+            DrawStringMonospacedWithShadow(mySpriteBatch, spriteFont, WordsGuessed.ToString(), wordsLocation + new Vector2(lengthWordsLocation, 0), ShadowOffsetSmall, Color.White, TextShadowColor, characterWidth);
+            DrawStringMonospacedWithShadow(mySpriteBatch, spriteFont, WrongLettersLeft.ToString(), errorsLocation + new Vector2(lengthErrorsLocation, 0), ShadowOffsetSmall, Color.White, TextShadowColor, characterWidth);
         }
         #region DrawCongratulationsOrGameOver
 
@@ -575,9 +575,9 @@ namespace VelvoVik
                 // The leading space separates the text from the button icon.
                 buttonAText = ' ' + buttonAText;
                 int lengthButtonA = (int)spriteFont.MeasureString(buttonAText).X;
-                int textLenght = lengthButtonA + Textures.ButtonA.Width;
+                int textLength = lengthButtonA + Textures.ButtonA.Width;
 
-                float xLocationButtonA = xPos + ((KeyboardWidth - textLenght) / 2);
+                float xLocationButtonA = xPos + ((KeyboardWidth - textLength) / 2);
                 Vector2 buttonATextLocation = new Vector2(xLocationButtonA + Textures.ButtonA.Width, yLocationButton);
 
                 mySpriteBatch.Draw(Textures.ButtonA, new Vector2(xLocationButtonA, yLocationButton - 2), Color.White);
@@ -591,9 +591,9 @@ namespace VelvoVik
                 int lengthButtonB = (int)spriteFont.MeasureString(buttonBText).X;
                 // The total width is the two icons, the two texts and one icon-width gap, so the
                 // pair can be centred as a group.
-                int textLenght = lengthButtonA + lengthButtonB + buttonWidth + Textures.ButtonA.Width * 2;
+                int textLength = lengthButtonA + lengthButtonB + buttonWidth + Textures.ButtonA.Width * 2;
 
-                float xLocationButtonA = xPos + ((KeyboardWidth - textLenght) / 2);
+                float xLocationButtonA = xPos + ((KeyboardWidth - textLength) / 2);
                 Vector2 buttonATextLocation = new Vector2(xLocationButtonA + Textures.ButtonA.Width, yLocationButton);
                 Vector2 buttonBTextLocation = new Vector2(xLocationButtonA + Textures.ButtonA.Width + lengthButtonA + buttonWidth + Textures.ButtonB.Width, yLocationButton);
 
